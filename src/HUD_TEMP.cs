@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/* Utilities for drawing the 2d HUD.
+ */
+
+public class HUD_TEMP : MonoBehaviour {
+    const float minAngle = -135f - 5f;
+    const float maxAngle = 135f + 5f;
+    Texture2D    t2d_dial_gauge_plate;
+    Texture2D    t2d_dial_gauge_needle;
+
+    public int ij;
+    public float zero2one;
+    private Rect r_Gauge;
+    private Rect r_Caption;
+
+    void Start() {
+        t2d_dial_gauge_plate  = Resources.Load<Texture2D>("Textures/instruments/rpm_plate");
+        t2d_dial_gauge_needle = Resources.Load<Texture2D>("Textures/instruments/needle2c");
+
+        r_Gauge = HUD.r_Gauge(ij);
+        r_Caption = HUD.r_Caption(ij);
+    }
+    void OnGUI() {
+        GUI.DrawTexture(r_Gauge, t2d_dial_gauge_plate);
+
+        float ua = minAngle + zero2one * (maxAngle - minAngle);
+        GUI.matrix = Matrix4x4.identity;
+        GUIUtility.RotateAroundPivot(ua, r_Gauge.center);
+        GUI.depth--;
+        GUI.DrawTexture(r_Gauge, t2d_dial_gauge_needle);
+        GUI.matrix = Matrix4x4.identity;
+
+        GUI.Label(r_Caption, "GAS TEMP", OurStyles.LABELCJ(9));
+    }
+}
