@@ -24,11 +24,11 @@ public class mainmenu : MonoBehaviour {
 	void Update () {
 	
 		if(Input.GetKeyDown(KeyCode.Return)) {
-			MySettings.SETTINGS.jetpackMode = JetpackMode.Jetpack;
+			SETTINGS.jetpackMode = JetpackMode.Jetpack;
 			Application.LoadLevel("replay");
 		}
 		if(Input.GetKeyDown(KeyCode.Space)) {
-			MySettings.SETTINGS.jetpackMode = JetpackMode.Jumpjet;
+			SETTINGS.jetpackMode = JetpackMode.Jumpjet;
 			Application.LoadLevel("replay");
 		}
 		if(Input.GetKeyDown(KeyCode.Escape)) {
@@ -59,8 +59,8 @@ public class mainmenu : MonoBehaviour {
 			if(GUI.Button(r, possibles[i], OurStyles.BUTTONBASE())) {
 				// The button's list position is used directly as the mode value, so the list order
 				// has to match JetpackMode's order.
-				MySettings.SETTINGS.jetpackMode = (JetpackMode)i;
-				AppEventLogger.SendAppEventGeneric("StartJetpack:"+MySettings.SETTINGS.jetpackMode.ToString());
+				SETTINGS.jetpackMode = (JetpackMode)i;
+				AppEventLogger.SendAppEventGeneric("StartJetpack:"+SETTINGS.jetpackMode.ToString());
 				Application.LoadLevel("replay");
 			}
 		}

@@ -35,7 +35,7 @@ public class oldrocket1 : MonoBehaviour {
 		GameObject body = transform.Find(bodyname).gameObject;
 		// The modulo wraps any setting value into the table, and the null entry keeps the model's
 		// own texture.
-		var textureToUse = MySettings.SETTINGS.playerShipBodyTexture % textureNames.Length;
+		var textureToUse = SETTINGS.playerShipBodyTexture % textureNames.Length;
 		if(textureNames[textureToUse]!=null) {
 			body.renderer.material.mainTexture = 
 				Resources.Load<Texture2D>(string.Format("Models/oldrocket1/Textures/{0}",textureNames[textureToUse]));

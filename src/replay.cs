@@ -7,7 +7,7 @@ using UnityEngine;
 public class replay : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
-		switch(MySettings.SETTINGS.jetpackMode) {
+		switch(SETTINGS.jetpackMode) {
 		default:
 			Application.LoadLevel("mainmenu");
 			break;

@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 
-using MyLib;
 
 public class testhelipad : MonoBehaviour {
 	

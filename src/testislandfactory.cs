@@ -15,7 +15,7 @@ public class testislandfactory : MonoBehaviour {
 
 		var tex = Resources.Load<Texture2D>("Textures/Islands/islands1");
 		for(int i=0; i<3; i++) {
-			var go = IslandFactory.Create(tex, i);
+			var go = IslandFactory.Create(tex, i, 4, 1);
 			go.transform.position = Vector3.forward*(i-1)*40;
 		}
 	

@@ -1,0 +1,104 @@
+// Stand-in for the Unity engine: immediate-mode GUI. Nothing is drawn; each label, button and
+// texture of the frame is recorded, and a button answers the mouse going down inside it.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+    public class GUIStyleState
+    {
+        public Color textColor = Color.white;
+        public Texture2D background;
+    }
+
+    public class GUIStyle
+    {
+        public int fontSize;
+        public FontStyle fontStyle;
+        public TextAnchor alignment;
+        public bool wordWrap;
+        public GUIStyleState normal = new GUIStyleState();
+    }
+
+    // one recorded draw: "label", "button" or "texture"
+    public class GUIDraw
+    {
+        public string kind;
+        public string text;
+        public Rect rect;
+        public Color color;
+        public GUIStyle style;
+
+        public override string ToString()
+        {
+            return string.Format("{0} \"{1}\" at ({2:0}, {3:0}, {4:0} x {5:0})", kind, text.Replace("\n", "\\n"), rect.x, rect.y, rect.width, rect.height);
+        }
+    }
+
+    public static class GUI
+    {
+        public static Color color = Color.white;
+        public static Matrix4x4 matrix = Matrix4x4.identity;
+        public static int depth;
+        public static List<GUIDraw> draws = new List<GUIDraw>();
+
+        internal static void BeginFrame()
+        {
+            draws = new List<GUIDraw>();
+            color = Color.white;
+            matrix = Matrix4x4.identity;
+            depth = 0;
+        }
+
+        static void Record(string kind, Rect r, string text, GUIStyle style)
+        {
+            draws.Add(new GUIDraw { kind = kind, text = text ?? "", rect = r, color = color, style = style });
+        }
+
+        static bool Clicked(Rect r)
+        {
+            Vector3 m = Input.mousePosition;
+            return Input.GetMouseButtonDown(0) && r.Contains(new Vector2(m.x, Screen.height - m.y));
+        }
+
+        public static void Label(Rect position, string text)
+        {
+            Record("label", position, text, null);
+        }
+
+        public static void Label(Rect position, string text, GUIStyle style)
+        {
+            Record("label", position, text, style);
+        }
+
+        public static bool Button(Rect position, string text)
+        {
+            return Button(position, text, (GUIStyle)null);
+        }
+
+        public static bool Button(Rect position, string text, GUIStyle style)
+        {
+            Record("button", position, text, style);
+            return Clicked(position);
+        }
+
+        public static bool Button(Rect position, Texture image, GUIStyle style)
+        {
+            Record("button", position, image == null ? "" : image.name, style);
+            return Clicked(position);
+        }
+
+        public static void DrawTexture(Rect position, Texture image)
+        {
+            Record("texture", position, image == null ? "" : image.name, null);
+        }
+    }
+
+    public static class GUIUtility
+    {
+        public static void RotateAroundPivot(float angle, Vector2 pivotPoint) { }
+    }
+}
