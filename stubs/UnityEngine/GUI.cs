@@ -34,7 +34,8 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return string.Format("{0} \"{1}\" at ({2:0}, {3:0}, {4:0} x {5:0})", kind, text.Replace("\n", "\\n"), rect.x, rect.y, rect.width, rect.height);
+            string s = string.Format("{0} \"{1}\" at ({2:0}, {3:0}, {4:0} x {5:0})", kind, text.Replace("\n", "\\n"), rect.x, rect.y, rect.width, rect.height);
+            return color.Equals(Color.white) ? s : s + " " + color;
         }
     }
 
