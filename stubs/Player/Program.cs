@@ -4,6 +4,7 @@
 // move X Y, up, show, where NAME.
 using System;
 using System.Globalization;
+using System.Threading;
 using UnityEngine;
 
 static class Program
@@ -26,7 +27,20 @@ static class Program
                 Console.WriteLine("?? " + line + " (" + e.Message + ")");
             }
         }
+        // requests still under way finish, as they would while the player runs
+        for (int i = 0; i < 500 && WWW.InFlight > 0 && !Engine.QuitRequested; i++) Frames(1);
+        Engine.RunFrames(1);
         if (Engine.QuitRequested) Console.WriteLine("Application.Quit");
+    }
+
+    // a frame lasts 20 ms of real time while a web request is under way
+    static void Frames(int n)
+    {
+        for (int i = 0; i < n && !Engine.QuitRequested; i++)
+        {
+            if (WWW.InFlight > 0) Thread.Sleep(20);
+            Engine.Frame();
+        }
     }
 
     static float[] Point(string arg)
@@ -38,7 +52,7 @@ static class Program
     {
         switch (command)
         {
-            case "frames": Engine.RunFrames(int.Parse(arg)); break;
+            case "frames": Frames(int.Parse(arg)); break;
             case "key": Input.PressKey(Enum.Parse<KeyCode>(arg, true), true); break;
             case "keydown": Input.PressKey(Enum.Parse<KeyCode>(arg, true)); break;
             case "keyup": Input.ReleaseKey(Enum.Parse<KeyCode>(arg, true)); break;
