@@ -49,13 +49,14 @@ namespace UnityEngine
         // the given scene (else the first one) loaded.
         public static void Start(string scene = null)
         {
-            foreach (GameObject go in objects) go.destroyed = true;
-            objects.Clear();
+            foreach (GameObject go in objects.ToArray()) DestroyNow(go);
             behaviours.Clear();
             coroutines.Clear();
             pendingDestroy.Clear();
             started.Clear();
+            pendingScene = null;
             QuitRequested = false;
+            GUI.BeginFrame();
             Time.Reset();
             Input.Reset();
             PlayerPrefs.Reload();
