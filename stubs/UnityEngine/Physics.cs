@@ -188,16 +188,22 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             List<Collider> colliders = LiveColliders();
-            List<Rigidbody> bodies = Engine.objects.Where(g => !g.destroyed).Select(g => g.GetComponent<Rigidbody>()).Where(rb => rb != null).ToList();
+            Dictionary<Collider, Rigidbody> owner = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
+            // solid colliders without a body stay put during the step; triggers may be moved by what they set off
+            Dictionary<Collider, Bounds> still = colliders.Where(c => owner[c] == null && !c.isTrigger).ToDictionary(c => c, c => c.bounds);
+            List<Rigidbody> bodies = owner.Values.Where(rb => rb != null).Distinct().ToList();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             foreach (Rigidbody rb in bodies)
             {
                 rb.Integrate(dt);
-                foreach (Collider mine in colliders.Where(c => c.attachedRigidbody == rb).ToList())
+                foreach (Collider mine in colliders.Where(c => owner[c] == rb))
                 {
+                    Bounds ours = mine.bounds;
                     foreach (Collider other in colliders)
                     {
-                        if (other.attachedRigidbody == rb || !mine.enabled || !mine.bounds.Intersects(other.bounds)) continue;
+                        if (owner[other] == rb || !mine.enabled) continue;
+                        Bounds theirs = still.TryGetValue(other, out Bounds b) ? b : other.bounds;
+                        if (!ours.Intersects(theirs)) continue;
                         bool first = !touching.Contains((mine, other)) && !touching.Contains((other, mine));
                         now.Add((mine, other));
                         if (mine.isTrigger || other.isTrigger)
@@ -206,7 +212,8 @@ namespace UnityEngine
                             Notify(mine, other, "OnTriggerStay", o => o);
                             continue;
                         }
-                        Vector3 normal = PushOut(rb, mine.bounds, other.bounds);
+                        Vector3 normal = PushOut(rb, ours, theirs);
+                        ours = mine.bounds;
                         if (first) Notify(mine, other, "OnCollisionEnter", o => new Collision { contacts = new[] { new ContactPoint { point = mine.transform.position, normal = normal, otherCollider = o } } });
                     }
                 }
