@@ -1,7 +1,7 @@
-// The host: does the engine player's part on the engine stand-in. It loads the scene given (else
-// the first in scenes.txt), reads commands from standard input, one a line, runs frames and prints
-// what the screen shows. Commands: frames N, key K, keydown K, keyup K, click X Y, down X Y,
-// move X Y, up, show, where NAME.
+// The host, a stand-in for the Unity engine's player: it runs the game on the engine stand-in.
+// It loads the scene given (else the first in scenes.txt), reads commands from standard input, one
+// a line, runs frames and prints what the screen shows. Commands: frames N, key K, keydown K,
+// keyup K, click X Y, down X Y, move X Y, up, show, where NAME.
 using System;
 using System.Globalization;
 using System.Threading;
