@@ -46,11 +46,6 @@ namespace UnityEngine
             y = ((y % height) + height) % height;
             return pixels[y * width + x];
         }
-
-        public void SetPixel(int x, int y, Color c)
-        {
-            pixels[y * width + x] = c;
-        }
     }
 
     public class Material : Object
@@ -226,7 +221,6 @@ namespace UnityEngine
     {
         public LightType type = LightType.Point;
         public float range = 10;
-        public float intensity = 1;
         public Color color = Color.white;
     }
 
@@ -235,11 +229,9 @@ namespace UnityEngine
         public float volume = 1;
         public float pitch = 1;
         public bool loop;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
         }
     }
 

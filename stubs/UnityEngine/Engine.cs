@@ -296,7 +296,6 @@ namespace UnityEngine
         public static bool isMobilePlatform { get { return false; } }
 
         public static int loadedLevel { get { return Array.IndexOf(Engine.SceneNames, Engine.LoadedScene); } }
-        public static string loadedLevelName { get { return Engine.LoadedScene; } }
 
         public static void LoadLevel(string name)
         {

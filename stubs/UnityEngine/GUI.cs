@@ -6,21 +6,11 @@ namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
-    public class GUIStyleState
-    {
-        public Color textColor = Color.white;
-        public Texture2D background;
-    }
-
     public class GUIStyle
     {
         public int fontSize;
-        public FontStyle fontStyle;
         public TextAnchor alignment;
         public bool wordWrap;
-        public GUIStyleState normal = new GUIStyleState();
     }
 
     // one recorded draw: "label", "button" or "texture"

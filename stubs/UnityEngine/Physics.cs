@@ -150,15 +150,12 @@ namespace UnityEngine
     {
         public Vector3 point;
         public Vector3 normal;
-        public Collider thisCollider;
         public Collider otherCollider;
     }
 
     public class Collision
     {
         public ContactPoint[] contacts;
-        public Collider collider { get { return contacts[0].otherCollider; } }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public static class Physics

@@ -34,7 +34,7 @@ namespace UnityEngine
                     }
                     else if (typeof(Texture).IsAssignableFrom(typeof(T)))
                     {
-                        asset = File.Exists(file + ".png") ? Texture2D.FromImage(File.ReadAllBytes(file + ".png")) : BlankTexture();
+                        asset = File.Exists(file + ".png") ? Texture2D.FromImage(File.ReadAllBytes(file + ".png")) : new Texture2D(32, 32);
                     }
                     else
                     {
@@ -49,16 +49,6 @@ namespace UnityEngine
                 loaded[(typeof(T), path)] = asset;
             }
             return (T)asset;
-        }
-
-        static Texture2D BlankTexture()
-        {
-            Texture2D t = new Texture2D(32, 32);
-            for (int y = 0; y < 32; y++)
-            {
-                for (int x = 0; x < 32; x++) t.SetPixel(x, y, new Color(0, 0, 0, 0));
-            }
-            return t;
         }
 
         static GameObject ReadPrefab(string[] lines)
