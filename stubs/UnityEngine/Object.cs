@@ -56,7 +56,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original)
         {
             if (original is GameObject go) return Cloner.Clone(go);
-            if (original is Component c) return Cloner.Clone(c.gameObject).GetComponentAt(c.gameObject.components.IndexOf(c));
             Object copy = original.CloneObject();
             copy.name = original.name + "(Clone)";
             return copy;
@@ -64,11 +63,10 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Object copy = Instantiate(original);
-            Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
+            Transform t = ((GameObject)Instantiate(original)).transform;
             t.position = position;
             t.rotation = rotation;
-            return copy;
+            return t.gameObject;
         }
 
         public static void Destroy(Object obj)
@@ -135,11 +133,6 @@ namespace UnityEngine
             components.Add(c);
             if (c is MonoBehaviour mb && !template) Engine.behaviours.Add(mb);
             return c;
-        }
-
-        internal Component GetComponentAt(int i)
-        {
-            return components[i];
         }
 
         public T GetComponent<T>() where T : Component
