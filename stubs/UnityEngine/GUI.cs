@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: immediate-mode GUI. Nothing is drawn; each label, button and
-// texture of the frame is recorded, and a button answers the mouse going down inside it.
+// texture of the frame is recorded with the angle GUI.matrix turns it, and a button answers the mouse
+// going down inside it.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,11 +23,13 @@ namespace UnityEngine
         public Rect rect;
         public Color color;
         public GUIStyle style;
+        public float angle; // degrees that GUI.matrix turned the draw
 
         public override string ToString()
         {
             string s = string.Format("{0} \"{1}\" at ({2:0}, {3:0}, {4:0} x {5:0})", kind, text.Replace("\n", "\\n"), rect.x, rect.y, rect.width, rect.height);
-            return color.Equals(Color.white) ? s : s + " " + color;
+            s = color.Equals(Color.white) ? s : s + " " + color;
+            return Mathf.RoundToInt(angle) == 0 ? s : s + " turned " + Mathf.RoundToInt(angle);
         }
     }
 
@@ -46,7 +50,8 @@ namespace UnityEngine
 
         static void Record(string kind, Rect r, string text, GUIStyle style)
         {
-            draws.Add(new GUIDraw { kind = kind, text = text ?? "", rect = r, color = color, style = style });
+            draws.Add(new GUIDraw { kind = kind, text = text ?? "", rect = r, color = color, style = style,
+                angle = MathF.Atan2(matrix.m10, matrix.m00) * 180f / MathF.PI });
         }
 
         static bool Clicked(Rect r)
@@ -90,6 +95,20 @@ namespace UnityEngine
 
     public static class GUIUtility
     {
-        public static void RotateAroundPivot(float angle, Vector2 pivotPoint) { }
+        // GUI.matrix becomes the matrix set, applied after a turn by angle degrees about the pivot
+        public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
+        {
+            float cos = MathF.Cos(angle * MathF.PI / 180f), sin = MathF.Sin(angle * MathF.PI / 180f);
+            float tx = pivotPoint.x - cos * pivotPoint.x + sin * pivotPoint.y;
+            float ty = pivotPoint.y - sin * pivotPoint.x - cos * pivotPoint.y;
+            Matrix4x4 m = GUI.matrix, r = m;
+            r.m00 = m.m00 * cos + m.m01 * sin;
+            r.m01 = m.m01 * cos - m.m00 * sin;
+            r.m03 = m.m00 * tx + m.m01 * ty + m.m03;
+            r.m10 = m.m10 * cos + m.m11 * sin;
+            r.m11 = m.m11 * cos - m.m10 * sin;
+            r.m13 = m.m10 * tx + m.m11 * ty + m.m13;
+            GUI.matrix = r;
+        }
     }
 }

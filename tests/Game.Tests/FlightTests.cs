@@ -13,6 +13,12 @@ public class FlightTests
         return Play.Find<AudioSource>(source).volume;
     }
 
+    // the angle of the needle drawn over the gauge's plate
+    static float Needle(Play p, string plate)
+    {
+        return GUI.draws[GUI.draws.IndexOf(p.Draw(plate)) + 1].angle;
+    }
+
     // how far the craft turns (degrees, -180..180) while the key is held
     static float Turn(Play p, KeyCode key, int frames)
     {
@@ -32,6 +38,7 @@ public class FlightTests
             Input.PressKey(KeyCode.UpArrow);
             p.Frames(100);
             Assert.InRange(Craft.GetComponent<HUD_POWER>().zero2one, 0.99f, 1f);
+            Assert.InRange(Needle(p, "power_plate"), 134, 135);
             Assert.InRange(Volume("as_EngineRumble"), 0.29f, 0.31f);
             Assert.InRange(Volume("as_EngineHiss"), 0.04f, 0.06f);
             Assert.True(Volume("as_EngineWhine") > 0);
@@ -41,6 +48,7 @@ public class FlightTests
             Input.ReleaseKey(KeyCode.UpArrow);
             p.Frames(60);
             Assert.Equal(0, Craft.GetComponent<HUD_POWER>().zero2one);
+            Assert.Equal(-135, Needle(p, "power_plate"), 1);
             Assert.Equal(0, Volume("as_EngineRumble"));
 
             Assert.True(Turn(p, KeyCode.A, 30) < -5);
