@@ -34,11 +34,13 @@ public class ModeTests
             Assert.True(Near(player, new Vector3(-11, 2, -11)));
             Assert.Equal(45, Yaw("CameraGimbal"), 3);
 
+            p.Frames(50);
             float y = player.position.y;
+            Assert.Equal(1.5f, y, 1);
             p.Key(KeyCode.Space).Frames(10);
             Assert.True(player.position.y > y + 0.3f);
             p.Frames(90);
-            Assert.True(player.position.y < y);
+            Assert.Equal(y, player.position.y, 2);
 
             p.Key(KeyCode.Tab);
             Assert.NotNull(GameObject.Find("Game2ShotController.Create();"));
