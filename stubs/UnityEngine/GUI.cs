@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: immediate-mode GUI. Nothing is drawn; each label, button and
-// texture of the frame is recorded with the angle GUI.matrix turns it, and a button answers the mouse
-// going down inside it.
+// texture of the frame is recorded with the angle that GUI.matrix turns it by, and a button
+// answers the mouse going down inside it.
 using System;
 using System.Collections.Generic;
 
@@ -98,7 +98,7 @@ namespace UnityEngine
         // GUI.matrix becomes the matrix set, applied after a turn by angle degrees about the pivot
         public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
         {
-            float cos = MathF.Cos(angle * MathF.PI / 180f), sin = MathF.Sin(angle * MathF.PI / 180f);
+            float a = angle * MathF.PI / 180f, cos = MathF.Cos(a), sin = MathF.Sin(a);
             float tx = pivotPoint.x - cos * pivotPoint.x + sin * pivotPoint.y;
             float ty = pivotPoint.y - sin * pivotPoint.x - cos * pivotPoint.y;
             Matrix4x4 m = GUI.matrix, r = m;
