@@ -249,5 +249,14 @@ namespace UnityEngine
         {
             return Array.IndexOf(names, layerName);
         }
+
+        // stands for the project's physics settings: colliders on these two layers never meet
+        static readonly (string, string) apart = ("player", "shots");
+
+        internal static bool Meet(int a, int b)
+        {
+            int one = NameToLayer(apart.Item1), two = NameToLayer(apart.Item2);
+            return !(a == one && b == two || a == two && b == one);
+        }
     }
 }

@@ -198,7 +198,7 @@ namespace UnityEngine
                     Bounds ours = mine.bounds;
                     foreach (Collider other in colliders)
                     {
-                        if (owner[other] == rb || !mine.enabled) continue;
+                        if (owner[other] == rb || !mine.enabled || !LayerMask.Meet(mine.gameObject.layer, other.gameObject.layer)) continue;
                         Bounds theirs = still.TryGetValue(other, out Bounds b) ? b : other.bounds;
                         if (!ours.Intersects(theirs)) continue;
                         bool first = !touching.Contains((mine, other)) && !touching.Contains((other, mine));

@@ -42,12 +42,16 @@ public class ModeTests
             p.Frames(90);
             Assert.Equal(y, player.position.y, 2);
 
+            Vector3 at = player.position;
             p.Key(KeyCode.Tab);
-            Assert.NotNull(GameObject.Find("Game2ShotController.Create();"));
-            p.Frames(52);
+            Transform shot = Named("Game2ShotController.Create();");
+            p.Frames(5);
+            Assert.True(Near(player, at));
+            Assert.True(shot.position.x > at.x + 1 && shot.position.z > at.z + 1);
+            p.Frames(47);
             Assert.Null(GameObject.Find("Game2ShotController.Create();"));
 
-            Vector3 at = player.position;
+            at = player.position;
             Input.PressKey(KeyCode.UpArrow);
             p.Frames(10);
             Input.ReleaseKey(KeyCode.UpArrow);
