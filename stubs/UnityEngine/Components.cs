@@ -251,12 +251,11 @@ namespace UnityEngine
         }
 
         // stands for the project's physics settings: colliders on these two layers never meet
-        static readonly (string, string) apart = ("player", "shots");
+        static readonly int player = NameToLayer("player"), shots = NameToLayer("shots");
 
         internal static bool Meet(int a, int b)
         {
-            int one = NameToLayer(apart.Item1), two = NameToLayer(apart.Item2);
-            return !(a == one && b == two || a == two && b == one);
+            return !(a == player && b == shots || a == shots && b == player);
         }
     }
 }
