@@ -178,7 +178,7 @@ public class PlayerType1Controller : MonoBehaviour {
 		}
 		pt1c.hud_power.enabled = Game1.enableFlightInstruments;
 		pt1c.hud_vsi.enabled = Game1.enableFlightInstruments;
-		pt1c.hud_fuel.enabled = Game1.enableFlightInstruments;
+		pt1c.hud_fuel.enabled &= Game1.enableFlightInstruments;
 
 		pt1c.transform.position = Vector3.up * 10;
 		// The craft stays at 10 m above the origin when no spawn points are registered.
@@ -313,7 +313,7 @@ public class PlayerType1Controller : MonoBehaviour {
 		}
 		if (Game1.enableFlightInstruments) {
 			//burn fuel
-			fuelQuantity -= ThrusterOutput / ThrusterMax * Time.fixedDeltaTime;
+			fuelQuantity -= ThrusterOutput / ThrusterMax * Game1.FuelBurnRate * Time.fixedDeltaTime;
 		}
 
 		as_EngineRumble.volume = 0.3f * ThrusterOutput / ThrusterMax;

@@ -85,6 +85,23 @@ public class FlightTests
     }
 
     [Fact]
+    public void FuelTurnedOffInSettingsDoesNotBurn()
+    {
+        using (Play p = new Play("playing_jetpack").Frames(2))
+        {
+            SETTINGS.AltitudeHoldAutomaticMode = false;
+            Game1.FuelBurnRate = 0;
+            p.Click("Island Test #1");
+            Game1.MaxFuelQuantity = 1;
+            Input.PressKey(KeyCode.UpArrow);
+            p.Frames(150);
+            Assert.Equal(1, Craft.GetComponent<HUD_FUEL>().zero2one);
+            Assert.True(Craft.GetComponent<HUD_POWER>().zero2one > 0.9f);
+            Input.ReleaseKey(KeyCode.UpArrow);
+        }
+    }
+
+    [Fact]
     public void AnnunciatorsAnswerTaps()
     {
         using (Play p = LevelTests.Level("Island Test #1"))
