@@ -115,13 +115,13 @@ public class Game3PlayerController : MonoBehaviour {
 
         // Engine sound.
         if(azz_thruster != null) {
-            float pctInc = pwr / TwoFingerPower;
+            float pctInc = pwr / (OneFingerPower + TwoFingerPower);
             azz_thruster.volume = Mathf.Lerp(azz_thruster.volume, pctInc, 0.25f);
         }
 
         rb.AddForce(
             Quaternion.Euler(0f, facing, 0f) *
-            Quaternion.Euler(0f, 0f, roll) *
+            Quaternion.Euler(0f, 0f, roll * RollAngle) *
             Quaternion.Euler(  foreaft * ForeAftTiltAmount, 0f, 0f) *
              Vector3.up * -Physics.gravity.y * pwr
         );

@@ -26,7 +26,7 @@ public class HUD_VSI : MonoBehaviour {
         GUI.DrawTexture(r_Gauge, t2d_dial_gauge_plate);
 
         // Dial.
-        float ua = one2one * (maxAngle - minAngle);
+        float ua = one2one * (maxAngle - minAngle) * 0.5f;
         if(ua < minAngle) { ua = minAngle; }
         if(ua > maxAngle) { ua = maxAngle; }
         ua -= 90f;

@@ -5,7 +5,7 @@ public class IslandFactory {
     public static GameObject Create(Texture2D t2d, int n, int count, float edgelen) {
         int edgecount = (int)Mathf.Sqrt(count);
         int startx = n % edgecount * t2d.width / edgecount;
-        int starty = t2d.height - n / edgecount * t2d.height / edgecount;
+        int starty = t2d.height - 1 - n / edgecount * t2d.height / edgecount;
         int pieceW = t2d.width / edgecount;
         int pieceH = t2d.height / edgecount;
 

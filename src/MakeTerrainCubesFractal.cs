@@ -75,7 +75,7 @@ public class MakeTerrainCubesFractal : MonoBehaviour {
                         trueY = gs * scale * 5.0f;
                         if (maxY > minY) {
                             float dy = maxY - minY;
-                            float gsn = (gs - maxY) / dy;
+                            float gsn = (gs - minY) / dy;
                             trueY = gsn * scale * 4.0f;
                         }
 

@@ -49,7 +49,7 @@ public class MissionPointToPoint : MonoBehaviour {
 	private IEnumerator TweenVisibleToWaypoint(float overTime) {
 		var origin = goVisibleMarker.transform.position;
 		var t = 0.0f;
-		while(t<overTime) {
+		while(t<overTime && goVisibleMarker != null) {
 			goVisibleMarker.transform.position = Vector3.Lerp(origin, Waypoints[progress], t/overTime);
 			yield return new WaitForSeconds(0);
 			t += Time.deltaTime;

@@ -89,6 +89,7 @@ public class Player1EngineManager : MonoBehaviour
 			if (transform.position.y > InitialBlastoffYGoal) {
 				InitialBlastoffTimer = 0;
 				CurrentNeutralPower = 0;
+				return;
 			}
 			CurrentNeutralPower = 0.2f;
 			return;
