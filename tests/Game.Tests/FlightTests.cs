@@ -62,16 +62,24 @@ public class FlightTests
         }
     }
 
+    // Island Test #1 with the hold off and a tank of 1 burning at the rate given, after 150 frames
+    // of full thrust (UpArrow still held)
+    static Play FullThrustOnASmallTank(float burnRate)
+    {
+        Play p = new Play("playing_jetpack").Frames(2);
+        SETTINGS.AltitudeHoldAutomaticMode = false;
+        Game1.FuelBurnRate = burnRate;
+        p.Click("Island Test #1");
+        Game1.MaxFuelQuantity = 1;
+        Input.PressKey(KeyCode.UpArrow);
+        return p.Frames(150);
+    }
+
     [Fact]
     public void RunningOutOfFuelCutsThrustAndFlashesTheWarning()
     {
-        using (Play p = new Play("playing_jetpack").Frames(2))
+        using (Play p = FullThrustOnASmallTank(1))
         {
-            SETTINGS.AltitudeHoldAutomaticMode = false;
-            p.Click("Island Test #1");
-            Game1.MaxFuelQuantity = 1;
-            Input.PressKey(KeyCode.UpArrow);
-            p.Frames(150);
             Assert.True(Craft.GetComponent<HUD_FUEL>().zero2one <= 0);
             Assert.Equal(0, Craft.GetComponent<HUD_POWER>().zero2one);
             int lit = 0;
@@ -87,14 +95,8 @@ public class FlightTests
     [Fact]
     public void FuelTurnedOffInSettingsDoesNotBurn()
     {
-        using (Play p = new Play("playing_jetpack").Frames(2))
+        using (Play p = FullThrustOnASmallTank(0))
         {
-            SETTINGS.AltitudeHoldAutomaticMode = false;
-            Game1.FuelBurnRate = 0;
-            p.Click("Island Test #1");
-            Game1.MaxFuelQuantity = 1;
-            Input.PressKey(KeyCode.UpArrow);
-            p.Frames(150);
             Assert.Equal(1, Craft.GetComponent<HUD_FUEL>().zero2one);
             Assert.True(Craft.GetComponent<HUD_POWER>().zero2one > 0.9f);
             Input.ReleaseKey(KeyCode.UpArrow);
