@@ -22,10 +22,10 @@ public class Game2PlayerController : MonoBehaviour
         Floor.transform.localPosition = Vector3.zero;
         Floor.transform.localRotation = Quaternion.identity;
 
-        CapsuleCollider c2a = Floor.AddComponent<CapsuleCollider>();
-        c2a.material = Resources.Load<PhysicMaterial>("PhysicMaterials/Slippery");
-        c2a.height = 1.5f;
-        c2a.radius = 0.5f;
+        CapsuleCollider floorCapsule = Floor.AddComponent<CapsuleCollider>();
+        floorCapsule.material = Resources.Load<PhysicMaterial>("PhysicMaterials/Slippery");
+        floorCapsule.height = 1.5f;
+        floorCapsule.radius = 0.5f;
 
         var sc = g2pc.gameObject.AddComponent<SphereCollider>();
         sc.material = Resources.Load<PhysicMaterial>("PhysicMaterials/Slippery");

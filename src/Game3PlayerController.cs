@@ -17,7 +17,7 @@ public class Game3PlayerController : MonoBehaviour {
     private Rect r_touch;
    	private float facing;		// Ship rotates counterclockwise about the up axis.
     private Rigidbody rb;
-    private AudioSource azz_thruster;
+    private AudioSource as_Thruster;
     private float rotation;		// This one is put into the real facing at -1 to 1.
     private int power;			// -1, 0, 1 or 2 finger power input.
     private float foreaft;		// -1 to 1, tips ship fore (up) or aft (down).
@@ -46,11 +46,11 @@ public class Game3PlayerController : MonoBehaviour {
 
         GameObject goRc = GameObject.Find("as_Thruster");
         if(goRc != null) {
-            result.azz_thruster = goRc.GetComponent<AudioSource>();
-            if(result.azz_thruster != null) {
-                result.azz_thruster.Play();
-                result.azz_thruster.volume = 0f;
-                result.azz_thruster.loop   = true;
+            result.as_Thruster = goRc.GetComponent<AudioSource>();
+            if(result.as_Thruster != null) {
+                result.as_Thruster.Play();
+                result.as_Thruster.volume = 0f;
+                result.as_Thruster.loop   = true;
             }
         }
 
@@ -60,19 +60,19 @@ public class Game3PlayerController : MonoBehaviour {
         pos.y = Screen.height - pos.y;
 
         if(pos.y > Screen.height * 0.1f) {
-            float przz = 0;
+            float swivel = 0;
 
             // Set lateral ship swivelling rate.
             if(Mathf.Abs(Screen.width / 2 - pos.x) > Screen.width * LateralDeadZone) {
-                float local = pos.x - Screen.width / 2;
-                przz = local / (Screen.width * 0.5f);
-                if(przz < 0f) { przz += LateralDeadZone; }
-                if(przz > 0f) { przz -= LateralDeadZone; }
+                float fromCenter = pos.x - Screen.width / 2;
+                swivel = fromCenter / (Screen.width * 0.5f);
+                if(swivel < 0f) { swivel += LateralDeadZone; }
+                if(swivel > 0f) { swivel -= LateralDeadZone; }
 
-                przz *= LateralEffectiveness;
-                rotation += przz;
-                if(przz < 0f) { roll = 1f; }	// Roll with turn acceleration.
-                if(przz > 0f) { roll = -1f; }
+                swivel *= LateralEffectiveness;
+                rotation += swivel;
+                if(swivel < 0f) { roll = 1f; }	// Roll with turn acceleration.
+                if(swivel > 0f) { roll = -1f; }
             }
 
             // Set forward/backward power.
@@ -114,9 +114,9 @@ public class Game3PlayerController : MonoBehaviour {
         if(power > 1) { pwr += TwoFingerPower; }
 
         // Engine sound.
-        if(azz_thruster != null) {
+        if(as_Thruster != null) {
             float pctInc = pwr / (OneFingerPower + TwoFingerPower);
-            azz_thruster.volume = Mathf.Lerp(azz_thruster.volume, pctInc, 0.25f);
+            as_Thruster.volume = Mathf.Lerp(as_Thruster.volume, pctInc, 0.25f);
         }
 
         rb.AddForce(

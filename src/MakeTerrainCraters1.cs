@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MakeTerrainCraters1 : MonoBehaviour {
 
-    public static GameObject Create(float sfcale) {
+    public static GameObject Create(float scale) {
         GameObject go;
 
         GameObject mtc1go = new GameObject("MakeTerrainCraters1");
@@ -15,7 +15,7 @@ public class MakeTerrainCraters1 : MonoBehaviour {
 
         for (int x = -10; x <= 10; x++) {
             for (int z = -10; z <= 10; z++) {
-                Vector3 pos = new Vector3(x, 0, z) * sfcale;
+                Vector3 pos = new Vector3(x, 0, z) * scale;
                 go = GameObject.CreatePrimitive(PrimitiveType.Plane);
                 go.transform.position = pos;
 

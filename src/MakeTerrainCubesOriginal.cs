@@ -15,7 +15,7 @@ public class MakeTerrainCubesOriginal : MonoBehaviour {
     void Start() {
         GoalArrayController myGoalArray = this.gameObject.AddComponent<GoalArrayController>();
 
-        int c00000000 = UnityEngine.Random.Range(0, 100);
+        int landingSiteCounter = UnityEngine.Random.Range(0, 100);
 
         for (int ix = -10; ix <= +10; ix++) {
             for (int iz = -10; iz <= +10; iz++) {
@@ -30,9 +30,9 @@ public class MakeTerrainCubesOriginal : MonoBehaviour {
                 go.transform.parent = this.transform;
                 go.transform.localScale = Vector3.one * scale;
 
-                c00000000 += Random.Range(0, 10);
-                if (c00000000 >= 100) {
-                    c00000000 -= 100;
+                landingSiteCounter += Random.Range(0, 10);
+                if (landingSiteCounter >= 100) {
+                    landingSiteCounter -= 100;
 
                     LandingSiteCapturable lsc = LandingSiteCapturable.Create(pos + Vector3.up * scale * 0.5f);
                     lsc.transform.parent = go.transform;

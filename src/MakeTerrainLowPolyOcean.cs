@@ -52,7 +52,7 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 
 	// Use this for initialization - this one is kinda a factory method, and returns itself with the generated contents attached.
 	public static MakeTerrainLowPolyOcean Create(int size, float edgelen) {
-		MakeTerrainLowPolyOcean mic = new GameObject("MakeTerrainLowPolyOcean.Create();").AddComponent<MakeTerrainLowPolyOcean>();
+		MakeTerrainLowPolyOcean mtlpo = new GameObject("MakeTerrainLowPolyOcean.Create();").AddComponent<MakeTerrainLowPolyOcean>();
 	
 		
 		
@@ -65,9 +65,9 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 		
 		
 		float unitEdge = Mathf.Sqrt(0.75f);
-		mic.XSpacing = edgelen;
-		mic.ZSpacing = edgelen * unitEdge * 2.0f;
-		mic.AcrossTwice = x * 2;
+		mtlpo.XSpacing = edgelen;
+		mtlpo.ZSpacing = edgelen * unitEdge * 2.0f;
+		mtlpo.AcrossTwice = x * 2;
 		// Vertices are added row by row, so vertex (i, j) sits at index j*size + i, and the
 		// triangle indices below depend on that order.
 		for(int j=0; j<y; j++) {
@@ -130,11 +130,11 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 		
 		
 		GameObject newContainer = new GameObject("ActiveGeometry");
-		newContainer.transform.parent = mic.transform;
+		newContainer.transform.parent = mtlpo.transform;
 		newContainer.transform.localPosition = Vector3.zero;
-		mic.verticesForSmoothed = globVerts.ToArray();
-		mic.trianglesForSmoothed = globTris.ToArray();
-		mic.uvsForSmoothed = new Vector2[globVerts.Count];
+		mtlpo.verticesForSmoothed = globVerts.ToArray();
+		mtlpo.trianglesForSmoothed = globTris.ToArray();
+		mtlpo.uvsForSmoothed = new Vector2[globVerts.Count];
 		
 	MeshFilter mf = newContainer.AddComponent<MeshFilter>();
 		
@@ -152,22 +152,22 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 		// UpdateWaterPhasorsToGeometry.
 		mf.mesh.RecalculateNormals();
 		
-		mic.mesh = mf.mesh;
+		mtlpo.mesh = mf.mesh;
 		
 		// We rearrange on the fly when we don't smooth the normals.  This is because for lightning effects, it looks better to control each vertex individually, rather than just control it's normal.
-		mic.originalVertexPositions = globVerts.ToArray();
+		mtlpo.originalVertexPositions = globVerts.ToArray();
 		
 		
 		
 		// Produce the "sharp" system, where we reproduce vertices as needed for having dedicated faces for each triangle.
 		List<Vector3> nextGlobVerts = new List<Vector3>();
-		int[] nextGlobTris = new int[mic.trianglesForSmoothed.Length];
+		int[] nextGlobTris = new int[mtlpo.trianglesForSmoothed.Length];
 		
-		mic.sharpToSmoothLookup = new List<int>(); // the reproduced vertices will stand for whatever original indexed position, giving us a sibling index if we want to work back.
+		mtlpo.sharpToSmoothLookup = new List<int>(); // the reproduced vertices will stand for whatever original indexed position, giving us a sibling index if we want to work back.
 		
 		// Every triangle corner gets its own vertex, so there is no vertex reuse in the sharp arrays.
-		for(int i=0; i<mic.trianglesForSmoothed.Length; i++) {
-			mic.sharpToSmoothLookup.Add(mic.trianglesForSmoothed[i]);
+		for(int i=0; i<mtlpo.trianglesForSmoothed.Length; i++) {
+			mtlpo.sharpToSmoothLookup.Add(mtlpo.trianglesForSmoothed[i]);
 			
 			// Vertex k is created for corner k, so the sharp triangle list is just 0, 1, 2, … and
 			// the zero positions are overwritten on each update.
@@ -176,11 +176,11 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 			nextGlobVerts.Add(Vector3.zero);
 		}
 		
-		mic.verticesForSharp = nextGlobVerts.ToArray();
-		mic.trianglesForSharp = nextGlobTris;
+		mtlpo.verticesForSharp = nextGlobVerts.ToArray();
+		mtlpo.trianglesForSharp = nextGlobTris;
 		
 		
-		mic.uvsForSharp = new Vector2[nextGlobVerts.Count];
+		mtlpo.uvsForSharp = new Vector2[nextGlobVerts.Count];
 		
 		
 		
@@ -189,9 +189,9 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 		
 		
 		// Initialize our state array.  The wave amplitudes, periods, and phase.  A lookup table to avoid too many unique sqrt calcs, too - though if that starts to look slow, pop the sqrt and divide.
-		mic.waterPhasors = new WaterPhasor[mic.originalVertexPositions.Length];
+		mtlpo.waterPhasors = new WaterPhasor[mtlpo.originalVertexPositions.Length];
 
-		mic.amplitudeFalloffTable = new float[mic.originalVertexPositions.Length];
+		mtlpo.amplitudeFalloffTable = new float[mtlpo.originalVertexPositions.Length];
 
 		// The falloff table achieves the goal of having waves near the center, while not having any out on the edges.  This masks the wave skew introduced by using a plane for the waterformation basis, whose components are being rotated through basic trig.
 		// Incidentally, this *could* be used to allow for a rough mountain terrain, since the water would fade to the ground at some max distance.
@@ -203,24 +203,24 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 		// the horizon planes sit.
 		float miniAmpl = 0.1f * edgelen;
 		float maxiAmpl = miniAmpl * 2;
-		for(int i=0; i<mic.originalVertexPositions.Length; i++) {
-			mic.waterPhasors[i] = new WaterPhasor();
+		for(int i=0; i<mtlpo.originalVertexPositions.Length; i++) {
+			mtlpo.waterPhasors[i] = new WaterPhasor();
 			// The rate is in radians per second, giving periods of about 0.9 to 1.26 s, and the
 			// random phase puts neighbours out of step.
-			mic.waterPhasors[i].rate = Random.Range(5.0f, 7.0f);
-			mic.waterPhasors[i].amplitude = Random.Range(miniAmpl, maxiAmpl);
-			mic.waterPhasors[i].phase = Random.Range(0.0f, Mathf.PI * 2.0f);
+			mtlpo.waterPhasors[i].rate = Random.Range(5.0f, 7.0f);
+			mtlpo.waterPhasors[i].amplitude = Random.Range(miniAmpl, maxiAmpl);
+			mtlpo.waterPhasors[i].phase = Random.Range(0.0f, Mathf.PI * 2.0f);
 			
-			float dist = Vector3.Distance(Vector3.zero, mic.originalVertexPositions[i]);
+			float dist = Vector3.Distance(Vector3.zero, mtlpo.originalVertexPositions[i]);
 			// Full height applies inside falloffInner, none past falloffMax, with a linear fade
 			// between. For size 10 and edgelen 1, inner ≈ 2.60 and max ≈ 3.90, so a vertex at 3.25
 			// gets about 0.5.
 			if(dist<falloffInner) {
-				mic.amplitudeFalloffTable[i] = 1.0f;
+				mtlpo.amplitudeFalloffTable[i] = 1.0f;
 			} else if(dist>falloffMax) {
-				mic.amplitudeFalloffTable[i] = 0.0f;
+				mtlpo.amplitudeFalloffTable[i] = 0.0f;
 			} else {
-				mic.amplitudeFalloffTable[i] = 1.0f - (dist-falloffInner)/(falloffMax-falloffInner);
+				mtlpo.amplitudeFalloffTable[i] = 1.0f - (dist-falloffInner)/(falloffMax-falloffInner);
 			}
 			
 			
@@ -237,7 +237,7 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 		// Container for the triggering box..
 		GameObject colliderPlane = GameObject.CreatePrimitive(PrimitiveType.Plane);
 		colliderPlane.name = "ColliderPlane";
-		colliderPlane.transform.parent = mic.transform;
+		colliderPlane.transform.parent = mtlpo.transform;
 		colliderPlane.transform.localPosition = Vector3.zero;
 		// The plane keeps its collider but loses its renderer, so it is invisible yet still
 		// collides.
@@ -258,23 +258,23 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 		// planes therefore ring an open square of half-width m.
 		for(int i=0; i<4; i++) {
 			int second = (i+1)&3;
-			int[] placementTableForShader = new int[]{ 0, 1, 0, -1 };
-			int[] placementTableForShader2 = new int[]{ -1, 0, 1, 0 };
+			int[] placementTableX = new int[]{ 0, 1, 0, -1 };
+			int[] placementTableZ = new int[]{ -1, 0, 1, 0 };
 			
-			float ref1 = reasonableScale*5 + mic.ZSpacing * size * 0.15f;
-			float ref2 = reasonableScale*5 - mic.ZSpacing * size * 0.15f;
+			float ref1 = reasonableScale*5 + mtlpo.ZSpacing * size * 0.15f;
+			float ref2 = reasonableScale*5 - mtlpo.ZSpacing * size * 0.15f;
 			
-			Vector3 cpos = new Vector3(ref1 * placementTableForShader[i], 0, ref1 * placementTableForShader2[i] ) + new Vector3(ref2 * placementTableForShader[second], 0, ref2 * placementTableForShader2[second]) + Vector3.down * maxiAmpl;
-			GameObject cp2 = GameObject.CreatePrimitive(PrimitiveType.Plane);
-			cp2.name = "FarPlane";
-			cp2.transform.localScale = Vector3.one * reasonableScale;
-			cp2.transform.parent = mic.transform;
-			cp2.transform.localPosition = cpos;
+			Vector3 cpos = new Vector3(ref1 * placementTableX[i], 0, ref1 * placementTableZ[i] ) + new Vector3(ref2 * placementTableX[second], 0, ref2 * placementTableZ[second]) + Vector3.down * maxiAmpl;
+			GameObject farPlane = GameObject.CreatePrimitive(PrimitiveType.Plane);
+			farPlane.name = "FarPlane";
+			farPlane.transform.localScale = Vector3.one * reasonableScale;
+			farPlane.transform.parent = mtlpo.transform;
+			farPlane.transform.localPosition = cpos;
 		
-			cp2.renderer.material.color = waterColor;
+			farPlane.renderer.material.color = waterColor;
 	}
 		
-		return mic;
+		return mtlpo;
 	}
 	
 	
@@ -316,12 +316,12 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 		for(int i=0; i<numverts; i++) {
 			// WaterPhasor is a struct, so the entry must be written back after advancing or the
 			// phase would never change.
-			WaterPhasor tmp2 = waterPhasors[(i+waterPhasorZero) % numverts];
-			tmp2.phase += tmp2.rate* Time.deltaTime;
-			waterPhasors[(i+waterPhasorZero) % numverts] = tmp2;
+			WaterPhasor phasor = waterPhasors[(i+waterPhasorZero) % numverts];
+			phasor.phase += phasor.rate* Time.deltaTime;
+			waterPhasors[(i+waterPhasorZero) % numverts] = phasor;
 			
 			
-			verticesForSmoothed[i] = originalVertexPositions[i] + new Vector3(currFractX, Mathf.Sin(tmp2.phase) * tmp2.amplitude * amplitudeFalloffTable[i]*AmplitudeAttenuation, currFractZ);
+			verticesForSmoothed[i] = originalVertexPositions[i] + new Vector3(currFractX, Mathf.Sin(phasor.phase) * phasor.amplitude * amplitudeFalloffTable[i]*AmplitudeAttenuation, currFractZ);
 		}
 		
 		if(DisplaySharpFaces) {

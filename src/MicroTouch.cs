@@ -22,35 +22,35 @@ public class MicroTouch {
 	
 	
 	public static MicroTouch[] GatherMicroTouches() {
-		bool noTouchesSimAssist = false;
+		bool useMousePosition = false;
 		
 		if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor) {
 			if(Input.GetMouseButton (0) || Input.GetMouseButtonUp (0)) {
-				noTouchesSimAssist = true;
+				useMousePosition = true;
 			}
 		}
 		
-		var lenth = Input.touches.Length;
+		var length = Input.touches.Length;
 		
-		if(noTouchesSimAssist) {
-			lenth +=1;
+		if(useMousePosition) {
+			length +=1;
 		}
-		var res = new MicroTouch[lenth];
+		var res = new MicroTouch[length];
 		
 		var ind =0;
 		
-		if(noTouchesSimAssist) {
-			var simToucho = new MicroTouch();
+		if(useMousePosition) {
+			var simTouch = new MicroTouch();
 			// -99 keeps the mouse touch apart from the fingerId values of real touches.
-			simToucho.fingerId=-99;
-			simToucho.position = Input.mousePosition;
-			simToucho.phase = TouchPhase.Moved;
+			simTouch.fingerId=-99;
+			simTouch.position = Input.mousePosition;
+			simTouch.phase = TouchPhase.Moved;
 			// The phase defaults to Moved; a press makes it Began and a release makes it Ended,
 			// with Ended winning if both happen.
-			if(Input.GetMouseButtonDown(0)) { simToucho.phase = TouchPhase.Began; }
-			if(Input.GetMouseButtonUp  (0)) { simToucho.phase = TouchPhase.Ended; }
+			if(Input.GetMouseButtonDown(0)) { simTouch.phase = TouchPhase.Began; }
+			if(Input.GetMouseButtonUp  (0)) { simTouch.phase = TouchPhase.Ended; }
 			
-			res[ind++] = simToucho;
+			res[ind++] = simTouch;
 		}
 		
 		foreach(var t in Input.touches) {

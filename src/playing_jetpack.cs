@@ -20,13 +20,13 @@ public class playing_jetpack : MonoBehaviour {
 		
 		gameObject.AddComponent<LevelChooser1>();
 		
-		var tmp = gameObject.AddComponent<ToggleAltHold>();
+		var toggleAltHold = gameObject.AddComponent<ToggleAltHold>();
 		// Polls every frame until a level has been picked; ToggleAltHold exists only during this
 		// wait.
 		while(Game1.theLevel==null) {
 			yield return new WaitForSeconds(0);
 		}
-		Destroy(tmp);
+		Destroy(toggleAltHold);
 
 		Escape.WhereTo = "replay"; // this is where we go after a victory
 		Escape.NeedConfirmation = true; // while in-game, we want to protect ourselves against an accidental ESC
