@@ -13,7 +13,7 @@ public class HUD {
         result.width  = METRICS.GaugeSizeSmall;
         result.height = METRICS.GaugeSizeSmall;
         result.y = METRICS.GaugeInset + j * (METRICS.GaugeStride + METRICS.GaugeCaption);
-        float left = (Screen.width - 3 * METRICS.GaugeStride - METRICS.GaugeInset) / 2.0f;	// Centered horizontally.
+        float left = (Screen.width - gaugesAcross * METRICS.GaugeStride - METRICS.GaugeInset) / 2.0f;	// Centered horizontally.
         result.x = left + i * (METRICS.GaugeStride);
         return result;
     }

@@ -246,7 +246,7 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour {
 		colliderPlane.tag = "DeadlyLava";
 		// A plane primitive is 10 units wide at scale 1, so this makes it 5*size units along x and
 		// about 4.33*size along z.
-		colliderPlane.transform.localScale = new Vector3(x/10.0f,1,y*Mathf.Sqrt(0.75f)/10.0f)*5.0f;
+		colliderPlane.transform.localScale = new Vector3(x/10.0f,1,y*unitEdge/10.0f)*5.0f;
 		
 		// Create infinite horizon
 		float reasonableScale = 50 * edgelen;

@@ -22,7 +22,7 @@ public class oldrocket1 : MonoBehaviour {
 		GameObject leg1 = transform.Find(legname).gameObject;
 		// The original leg counts as the first, so the copies sit at 120 and 240 degrees.
 		for(int leg=1; leg<numLegs; leg++) {
-			float angle = 360f*leg/3f;
+			float angle = 360f*leg/numLegs;
 			GameObject newGO = (Instantiate(leg1) as GameObject);
 			newGO.transform.parent = leg1.transform.parent;
 			newGO.transform.localRotation = Quaternion.Euler(270,angle,0);
