@@ -70,10 +70,8 @@ public class Game2PlayerController : MonoBehaviour
         float z = Input.GetAxis("Vertical");
         
         // get triggers
-        bool jump = false;
-        jump = Input.GetKeyDown(KeyCode.Space);
-        bool shoot = false;
-        shoot = Input.GetKeyDown(KeyCode.Tab);
+        bool jump = Input.GetKeyDown(KeyCode.Space);
+        bool shoot = Input.GetKeyDown(KeyCode.Tab);
 
         // allow a touch input scheme (which is optional)
         g2ti.UpdateAdditively(ref x, ref z, ref jump, ref shoot);

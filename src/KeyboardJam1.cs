@@ -10,7 +10,7 @@ public class KeyboardJam1 : MonoBehaviour {
     public string labelText;
 
     void Awake() {
-        swingRates = new Vector3(2f, 2f);
+        swingRates = new Vector2(2f, 2f);
     }
     void Update() {
         vabToJam.enabled = false;

@@ -42,7 +42,7 @@ public class LevelChooser1 : MonoBehaviour {
         return b;
     }
     private bool MyButton(Rect r, string s) {
-        return MyButton(r, s, (Texture2D)null);
+        return MyButton(r, s, null);
     }
 
     public void DoTutorial() {

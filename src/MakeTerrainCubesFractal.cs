@@ -8,7 +8,7 @@ public class MakeTerrainCubesFractal : MonoBehaviour {
     public static Texture2D fractal_64 {
         get {
             if (_fractal_64 == null) {
-                _fractal_64 = (Texture2D)Resources.Load<Texture2D>("Textures/fractals/fractal_64");
+                _fractal_64 = Resources.Load<Texture2D>("Textures/fractals/fractal_64");
             }
             return _fractal_64;
         }

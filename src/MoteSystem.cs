@@ -62,7 +62,7 @@ public class MoteSystem : MonoBehaviour {
 				// The column is pattern&3 and the row is pattern/4, counted down from the top. For
 				// example, pattern 6 gives the cell from (0.5,0.5) to (0.75,0.75).
 				var x1 = (motePattern&3)*divi; 
-				var y1 = ((int)motePattern/4)*divi;
+				var y1 = (motePattern/4)*divi;
 				y1 = 0.75f - y1;
 				uvs = new Vector2[] {
 					new Vector2(x1,y1),

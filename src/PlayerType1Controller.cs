@@ -110,7 +110,7 @@ public class PlayerType1Controller : MonoBehaviour {
 		Destroy (pt1c.renderer);
 		pt1c.gameObject.AddComponent<Rigidbody> ();
 		// Only yaw is left to physics; pitch and roll exist only on trVisible.
-		pt1c.rigidbody.constraints = (RigidbodyConstraints)((int)RigidbodyConstraints.FreezeRotationX | (int)RigidbodyConstraints.FreezeRotationZ);
+		pt1c.rigidbody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
 		pt1c.rigidbody.angularDrag = 10;
 		pt1c.rigidbody.drag = 0.2f;
 

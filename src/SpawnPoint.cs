@@ -40,7 +40,7 @@ public class SpawnPointTracker
 	{
 		if (allPoints != null && allPoints.Count > 0) {
 			// Integer Random.Range excludes the upper bound, so every index is valid.
-			int c = (int)Random.Range(0, allPoints.Count);
+			int c = Random.Range(0, allPoints.Count);
 			SpawnPoint sp = allPoints[c];
 			tr.position = sp.position;
 			tr.rotation = Quaternion.Euler(0, sp.facing, 0);
