@@ -3,11 +3,6 @@ using Xunit;
 
 public class FlightTests
 {
-    static PlayerType1Controller Craft
-    {
-        get { return Play.Find<PlayerType1Controller>("PlayerType1Controller"); }
-    }
-
     static float Volume(string source)
     {
         return Play.Find<AudioSource>(source).volume;
@@ -22,11 +17,11 @@ public class FlightTests
     // how far the craft turns (degrees, -180..180) while the key is held
     static float Turn(Play p, KeyCode key, int frames)
     {
-        float yaw = Craft.transform.eulerAngles.y;
+        float yaw = LevelTests.Craft.eulerAngles.y;
         Input.PressKey(key);
         p.Frames(frames);
         Input.ReleaseKey(key);
-        return (Craft.transform.eulerAngles.y - yaw + 540) % 360 - 180;
+        return (LevelTests.Craft.eulerAngles.y - yaw + 540) % 360 - 180;
     }
 
     [Fact]
@@ -34,20 +29,20 @@ public class FlightTests
     {
         using (Play p = LevelTests.Level("Island Test #1").Frames(100))
         {
-            float y0 = Craft.transform.position.y;
+            float y0 = LevelTests.Craft.position.y;
             Input.PressKey(KeyCode.UpArrow);
             p.Frames(100);
-            Assert.InRange(Craft.GetComponent<HUD_POWER>().zero2one, 0.99f, 1f);
+            Assert.InRange(LevelTests.Craft.GetComponent<HUD_POWER>().zero2one, 0.99f, 1f);
             Assert.InRange(Needle(p, "power_plate"), 134, 135);
             Assert.InRange(Volume("as_EngineRumble"), 0.29f, 0.31f);
             Assert.InRange(Volume("as_EngineHiss"), 0.04f, 0.06f);
             Assert.True(Volume("as_EngineWhine") > 0);
-            Assert.InRange(Craft.GetComponent<HUD_FUEL>().zero2one, 0.99f, 0.999f);
-            Assert.True(Craft.transform.position.y > y0 + 2);
+            Assert.InRange(LevelTests.Craft.GetComponent<HUD_FUEL>().zero2one, 0.99f, 0.999f);
+            Assert.True(LevelTests.Craft.position.y > y0 + 2);
             Assert.True(Camera.main.transform.position.y > y0 + 5);
             Input.ReleaseKey(KeyCode.UpArrow);
             p.Frames(60);
-            Assert.Equal(0, Craft.GetComponent<HUD_POWER>().zero2one);
+            Assert.Equal(0, LevelTests.Craft.GetComponent<HUD_POWER>().zero2one);
             Assert.Equal(-135, Needle(p, "power_plate"), 1);
             Assert.Equal(0, Volume("as_EngineRumble"));
 
@@ -56,7 +51,7 @@ public class FlightTests
             Input.PressKey(KeyCode.W);
             Input.PressKey(KeyCode.RightArrow);
             p.Frames(30);
-            Vector3 tilt = Craft.transform.Find("Pivot").localRotation.eulerAngles;
+            Vector3 tilt = LevelTests.Craft.Find("Pivot").localRotation.eulerAngles;
             Assert.Equal(45, tilt.x, 1);
             Assert.Equal(360 - 12, tilt.z, 1);
         }
@@ -80,8 +75,8 @@ public class FlightTests
     {
         using (Play p = FullThrustOnASmallTank(1))
         {
-            Assert.True(Craft.GetComponent<HUD_FUEL>().zero2one <= 0);
-            Assert.Equal(0, Craft.GetComponent<HUD_POWER>().zero2one);
+            Assert.True(LevelTests.Craft.GetComponent<HUD_FUEL>().zero2one <= 0);
+            Assert.Equal(0, LevelTests.Craft.GetComponent<HUD_POWER>().zero2one);
             int lit = 0;
             for (int i = 0; i < 30; i++)
             {
@@ -97,8 +92,8 @@ public class FlightTests
     {
         using (Play p = FullThrustOnASmallTank(0))
         {
-            Assert.Equal(1, Craft.GetComponent<HUD_FUEL>().zero2one);
-            Assert.True(Craft.GetComponent<HUD_POWER>().zero2one > 0.9f);
+            Assert.Equal(1, LevelTests.Craft.GetComponent<HUD_FUEL>().zero2one);
+            Assert.True(LevelTests.Craft.GetComponent<HUD_POWER>().zero2one > 0.9f);
             Input.ReleaseKey(KeyCode.UpArrow);
         }
     }
@@ -128,17 +123,17 @@ public class FlightTests
     {
         using (Play p = LevelTests.Level("Island Test #1").Frames(100))
         {
-            float ground = Craft.transform.position.y;
+            float ground = LevelTests.Craft.position.y;
             SETTINGS.AltitudeHoldAutomaticMode = true;
             p.Key(KeyCode.UpArrow).Frames(400);
             Assert.NotEqual(Color.grey, p.Draw("ALT.\nHOLD").color);
-            Assert.InRange(Craft.rigidbody.velocity.y, -0.5f, 0.5f);
-            Assert.True(Craft.transform.position.y > ground + 0.5f);
+            Assert.InRange(LevelTests.Craft.rigidbody.velocity.y, -0.5f, 0.5f);
+            Assert.True(LevelTests.Craft.position.y > ground + 0.5f);
 
-            GameObject.CreatePrimitive(PrimitiveType.Cube).transform.position = Craft.transform.position + Vector3.up;
+            GameObject.CreatePrimitive(PrimitiveType.Cube).transform.position = LevelTests.Craft.position + Vector3.up;
             p.Frames(25);
             Assert.Equal(Color.grey, p.Draw("ALT.\nHOLD").color);
-            Assert.True(Craft.rigidbody.velocity.y < -2);
+            Assert.True(LevelTests.Craft.rigidbody.velocity.y < -2);
         }
     }
 

@@ -42,7 +42,7 @@ public class LevelTests
                 Assert.True(Game1.theLevel != null, button);
                 Assert.False(p.Shows("Choose a level type:"), button);
                 Assert.NotNull(GameObject.Find("PlayerType1Controller"));
-                Assert.DoesNotContain(p.Log, l => l.Contains("Exception"));
+                ModeTests.NoErrors(p);
                 bool tutorial = button.StartsWith("Tutorial");
                 Assert.Equal(!tutorial, p.Shows("POWER") && p.Shows("V.S.I.") && p.Shows("FUEL"));
                 if (shown != null)
@@ -104,7 +104,7 @@ public class LevelTests
             p.Frames(15);
             Assert.Same(ColoredMaterials.Get(Color.green), flag.renderer.material);
             Assert.Equal(2, flag.localPosition.y, 3);
-            Assert.DoesNotContain(p.Log, l => l.Contains("Exception"));
+            ModeTests.NoErrors(p);
         }
     }
 

@@ -15,7 +15,7 @@ public class ModeTests
         return (t.position - at).magnitude < 0.05f;
     }
 
-    static void NoErrors(Play p)
+    internal static void NoErrors(Play p)
     {
         Assert.DoesNotContain(p.Log, l => l.Contains("Exception"));
     }
